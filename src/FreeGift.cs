@@ -40,7 +40,7 @@ public class FreeGift : MonoBehaviour {
     }
 
     public void OnRewardButtonClick() {
-        Debug.LogWarning("Add money to playerPrefs here");
+        Singleton<PlayerData>.Instance.AddCoins(freeGiftValue);
         PlayerPrefsAdapter.DailyGiftCollectedTime = DateTime.UtcNow;
         // Init runs again so the new time and index take effect immediately.
         PlayerPrefsAdapter.FreeGiftsCollected++;

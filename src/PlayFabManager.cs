@@ -5,7 +5,6 @@ using PlayFab;
 using PlayFab.ClientModels;
 using PlayFab.AdminModels;
 using UnityEngine;
-using UnityEngine.Networking;
 using SimpleJSON;
 
 public class GamesInfo

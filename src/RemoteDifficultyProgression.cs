@@ -16,7 +16,7 @@ public class RemoteDifficultyProgression : RemoteData<List<DifficultyProgression
     }
 
     /// <summary>
-    /// Format is "Difficulty-From-To;..." such as "Easy-0-10;Hard-11-30", using the
+    /// Format is "Difficulty-From-To;..." such as "E-0-10;H-11-30", using the
     /// SectionDifficulty names.
     /// </summary>
     protected override void ParseRemoteData(string data)

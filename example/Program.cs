@@ -1,0 +1,66 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// Runs the game as the engine would: loads the start scene, steps frames, and turns each typed line
+/// into a click on the shown button of that name, or into a call that the play makes.
+/// </summary>
+public static class Program
+{
+    private const float SECONDS_PER_COMMAND = 4;
+
+    public static void Main()
+    {
+        ExampleScenes.Register();
+        SceneManager.LoadScene(ExampleScenes.START);
+        EngineHost.Run(SECONDS_PER_COMMAND);
+        Print();
+        string line;
+        while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
+        {
+            Console.WriteLine("> " + line);
+            Command(line.Trim());
+            EngineHost.Run(SECONDS_PER_COMMAND);
+            Print();
+        }
+    }
+
+    private static void Command(string line)
+    {
+        var director = UnityEngine.Object.FindObjectOfType<GameSceneDirector>();
+        bool playing = director != null && director.Session != null;
+        if (line == "score" && playing)
+            director.Session.AddScore(1);
+        else if (line == "coin" && playing)
+            director.Session.AddCoins(1);
+        else if (line == "crash" && playing)
+            director.OnPlayerCrashed();
+        else if (!ExampleScenes.Click(line))
+            Console.WriteLine("No shown button or call named '" + line + "'.");
+    }
+
+    /// <summary>Prints the shown screens, their texts and the buttons that can be typed.</summary>
+    private static void Print()
+    {
+        foreach (var canvas in EngineHost.Objects.Where(go => go.transform.parent == null && go.activeInHierarchy && go.GetComponent<Canvas>() != null))
+        {
+            for (int i = 0; i < canvas.transform.childCount; i++)
+            {
+                var screen = canvas.transform.GetChild(i).gameObject;
+                if (!screen.activeInHierarchy)
+                    continue;
+                Console.WriteLine("[" + screen.name + "]");
+                foreach (var text in screen.GetComponentsInChildren<Text>(false).Where(t => t.text != ""))
+                    Console.WriteLine("  " + text.name + ": " + text.text);
+                foreach (var image in screen.GetComponentsInChildren<Image>(false).Where(i => i.sprite != null))
+                    Console.WriteLine("  " + image.name + ": " + image.sprite.rect.width + "x" + image.sprite.rect.height + " of " + image.sprite.texture.width + "x" + image.sprite.texture.height);
+            }
+        }
+        var director = UnityEngine.Object.FindObjectOfType<GameSceneDirector>();
+        var calls = director != null && director.Session != null ? new[] { "score", "coin", "crash" } : new string[0];
+        Console.WriteLine("Type: " + string.Join(", ", ExampleScenes.ButtonNames.Concat(calls).Concat(new[] { "quit" })));
+    }
+}

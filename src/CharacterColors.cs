@@ -1,0 +1,5 @@
+public enum CharacterColors {
+    BodyColor,
+    Wear1Color,
+    Wear2Color
+}

@@ -1,0 +1,10 @@
+public enum CharacterType {
+    Lion,
+    Tiger,
+    Bear,
+    Eagle,
+    Shark,
+    Bull,
+    Wolf,
+    Gorilla
+}

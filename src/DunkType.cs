@@ -1,0 +1,10 @@
+public enum DunkType {
+    Windmill,
+    Star,
+    Twine,
+    Tomahawk,
+    Reverse,
+    Backflip,
+    Frontflip,
+    Helicopter
+}
