@@ -45,6 +45,7 @@ namespace UnityEngine
             Scenes.Clear();
             pendingScene = null;
             frame = 0;
+            Time.deltaTime = 0;
             Application.lastOpenedURL = null;
             PlayerPrefs.Reload();
         }

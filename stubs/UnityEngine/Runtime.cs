@@ -22,7 +22,7 @@ namespace UnityEngine
 
     public static class Application
     {
-        public static string persistentDataPath { get; set; } = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "GameClient");
+        public static string persistentDataPath { get; set; } = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.DoNotVerify), "GameClient");
 
         /// <summary>The address last given to OpenURL.</summary>
         public static string lastOpenedURL { get; internal set; }
