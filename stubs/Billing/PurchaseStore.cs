@@ -1,16 +1,18 @@
-// Stand-in for the store's billing: what this player has bought, kept in PlayerPrefs as the store would restore it.
-using UnityEngine;
+// Stand-in for the store's billing: answers unpaid; only a test's own call records a purchase, for that run.
+using System.Collections.Generic;
 
 namespace Billing {
     public static class PurchaseStore {
+        static readonly HashSet<string> purchased = new HashSet<string>();
+
         /// <summary>False unless bought.</summary>
         public static bool IsPurchased(string productId) {
-            return PlayerPrefs.GetInt("BILLING_PURCHASED_" + productId, 0) == 1;
+            return purchased.Contains(productId);
         }
 
         /// <summary>For tests only: nothing in the game or example buys.</summary>
-        public static void SetPurchased(string productId, bool purchased) {
-            PlayerPrefs.SetInt("BILLING_PURCHASED_" + productId, purchased ? 1 : 0);
+        public static void SetPurchased(string productId, bool bought) {
+            if (bought) purchased.Add(productId); else purchased.Remove(productId);
         }
     }
 }
