@@ -237,6 +237,7 @@ namespace UnityEngine
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
             loading++;
             GameObject copy = CloneTree(original, map);
+            copy.SetActive(false);
             loading--;
             foreach (Object clone in map.Values.OfType<Component>())
             {
@@ -251,15 +252,8 @@ namespace UnityEngine
                     }
                 }
             }
-            bool was = copy.activeInHierarchy;
-            copy.SetActive(false);
             copy.transform.SetParent(parent, false);
             copy.SetActive(original.activeSelf);
-            if (!was && copy.activeInHierarchy && loading == 0)
-            {
-                foreach (MonoBehaviour behaviour in copy.GetComponentsInChildren<MonoBehaviour>(false).Where(b => !b.awoken))
-                    behaviour.Activate();
-            }
             return copy;
         }
 
@@ -270,6 +264,7 @@ namespace UnityEngine
             map[original.transform] = copy.transform;
             copy.transform.localPosition = original.transform.localPosition;
             copy.transform.localScale = original.transform.localScale;
+            copy.SetActive(original.activeSelf);
             foreach (Component component in original.components.Where(c => !(c is Transform)))
             {
                 Component clone = component.CloneFor(copy);
