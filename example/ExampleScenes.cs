@@ -33,9 +33,24 @@ public static class ExampleScenes
 
     public static IEnumerable<string> ButtonNames { get { return ShownButtons().Select(b => b.Item1).Distinct(); } }
 
+    /// <summary>A tap reaches only the topmost shown screen.</summary>
     private static IEnumerable<Tuple<string, GameObject, Action>> ShownButtons()
     {
-        return buttons.Where(b => b.Item2 != null && b.Item2.activeInHierarchy).ToList();
+        var top = Screens.LastOrDefault();
+        var shown = top == null ? new Transform[0] : top.GetComponentsInChildren<Transform>(false);
+        return buttons.Where(b => b.Item2 != null && shown.Contains(b.Item2.transform)).ToList();
+    }
+
+    /// <summary>The shown children of the shown canvases, from the bottom up: later siblings draw over
+    /// earlier ones, and a later canvas over an earlier one.</summary>
+    public static IEnumerable<GameObject> Screens
+    {
+        get
+        {
+            return EngineHost.Objects.Where(go => go.transform.parent == null && go.activeInHierarchy && go.GetComponent<Canvas>() != null)
+                .SelectMany(canvas => Enumerable.Range(0, canvas.transform.childCount).Select(i => canvas.transform.GetChild(i).gameObject))
+                .Where(screen => screen.activeInHierarchy).ToList();
+        }
     }
 
     private static void BuildStart()
@@ -127,7 +142,7 @@ public static class ExampleScenes
         var vip = Button("vip", menu.transform, menu.OnVIPExplainButtonClick);
 
         var freeGift = Add<FreeGift>("FreeGift", menu.transform);
-        var giftButton = Button("freegift", freeGift.transform, freeGift.OnRewardButtonClick);
+        var giftButton = Button("freegift", freeGift.transform, () => { freeGift.OnRewardButtonClick(); scoreAndCoins.Refresh(); });
         var timer = Node("Timer", freeGift.transform, true);
         EngineHost.Set(freeGift, "freeGiftValue", 50);
         EngineHost.Set(freeGift, "nextGiftTimeInMinutes", new[] { 60f, 240f });
@@ -180,9 +195,10 @@ public static class ExampleScenes
         EngineHost.Set(director, "mainScene", menu);
         EngineHost.Set(director, "continueScene", continueScreen);
         EngineHost.Set(director, "freeGift", freeGift);
-        EngineHost.Set(director, "optionsScene", Overlay("Options", canvas, director.OnOptionsBackButtonClick));
-        EngineHost.Set(director, "vipExplainScene", Overlay("VIPExplain", canvas, director.OnVIPExplainBackButtonClick));
-        EngineHost.Set(director, "storeScene", Overlay("Store", canvas, director.OnStoreBackButtonClick));
+        var overlays = Add<Canvas>("OverlayCanvas", null).transform;
+        EngineHost.Set(director, "optionsScene", Overlay("Options", overlays, director.OnOptionsBackButtonClick));
+        EngineHost.Set(director, "vipExplainScene", Overlay("VIPExplain", overlays, director.OnVIPExplainBackButtonClick));
+        EngineHost.Set(director, "storeScene", Overlay("Store", overlays, director.OnStoreBackButtonClick));
     }
 
     private static DunkInfo Dunk(DunkType type, string name)

@@ -45,19 +45,13 @@ public static class Program
     /// <summary>Prints the shown screens, their texts and the buttons that can be typed.</summary>
     private static void Print()
     {
-        foreach (var canvas in EngineHost.Objects.Where(go => go.transform.parent == null && go.activeInHierarchy && go.GetComponent<Canvas>() != null))
+        foreach (var screen in ExampleScenes.Screens)
         {
-            for (int i = 0; i < canvas.transform.childCount; i++)
-            {
-                var screen = canvas.transform.GetChild(i).gameObject;
-                if (!screen.activeInHierarchy)
-                    continue;
-                Console.WriteLine("[" + screen.name + "]");
-                foreach (var text in screen.GetComponentsInChildren<Text>(false).Where(t => t.text != ""))
-                    Console.WriteLine("  " + text.name + ": " + text.text);
-                foreach (var image in screen.GetComponentsInChildren<Image>(false).Where(i => i.sprite != null))
-                    Console.WriteLine("  " + image.name + ": " + image.sprite.rect.width + "x" + image.sprite.rect.height + " of " + image.sprite.texture.width + "x" + image.sprite.texture.height);
-            }
+            Console.WriteLine("[" + screen.name + "]");
+            foreach (var text in screen.GetComponentsInChildren<Text>(false).Where(t => t.text != ""))
+                Console.WriteLine("  " + text.name + ": " + text.text);
+            foreach (var image in screen.GetComponentsInChildren<Image>(false).Where(i => i.sprite != null))
+                Console.WriteLine("  " + image.name + ": " + image.sprite.rect.width + "x" + image.sprite.rect.height + " of " + image.sprite.texture.width + "x" + image.sprite.texture.height);
         }
         var director = UnityEngine.Object.FindObjectOfType<GameSceneDirector>();
         var calls = director != null && director.Session != null ? new[] { "score", "coin", "crash" } : new string[0];

@@ -62,6 +62,20 @@ public class DirectorTests : EngineTest
         Assert.Null(Screen("Licence"));
     }
 
+    [Fact]
+    public void TapsReachOnlyTheTopmostScreenAndTheFreeGiftShowsAtOnce()
+    {
+        StartApp();
+        Assert.False(ExampleScenes.Click("start"));
+        Assert.True(ExampleScenes.Click("accept"));
+        Assert.True(ExampleScenes.Click("store"));
+        Assert.Equal(new[] { "back" }, ExampleScenes.ButtonNames);
+        Assert.True(ExampleScenes.Click("back"));
+
+        Assert.True(ExampleScenes.Click("freegift"));
+        Assert.StartsWith("Coins:50;", Screen("MainMenu"));
+    }
+
     [Theory]
     [InlineData(false, true, "HUD")]
     [InlineData(false, false, "MainMenu")]
@@ -71,6 +85,7 @@ public class DirectorTests : EngineTest
         Billing.PurchaseStore.SetPurchased(VIP.PRODUCT_ID, vip);
         AdAdapter.GetInstance().FullyWatched = adWatched;
         var director = StartApp();
+        ExampleScenes.Click("accept");
         ExampleScenes.Click("start");
         director.OnPlayerCrashed();
         ExampleScenes.Click("continue");

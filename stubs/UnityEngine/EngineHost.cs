@@ -142,7 +142,7 @@ namespace UnityEngine
                     coroutine.Next();
             }
             coroutines.RemoveAll(c => c.done);
-            foreach (Object obj in destroyQueue.ToList())
+            foreach (GameObject obj in destroyQueue.ToList())
                 DestroyNow(obj);
             destroyQueue.Clear();
         }
@@ -199,20 +199,8 @@ namespace UnityEngine
             }
         }
 
-        private static void DestroyNow(Object obj)
+        private static void DestroyNow(GameObject go)
         {
-            GameObject go = obj as GameObject;
-            if (go == null)
-            {
-                Component component = obj as Component;
-                if (component == null || component.destroyed)
-                    return;
-                if (component is MonoBehaviour && component.gameObject.activeInHierarchy)
-                    ((MonoBehaviour)component).Deactivate();
-                component.gameObject.components.Remove(component);
-                component.destroyed = true;
-                return;
-            }
             if (go.destroyed)
                 return;
             if (go.activeInHierarchy)

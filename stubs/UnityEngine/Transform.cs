@@ -18,11 +18,7 @@ namespace UnityEngine
 
         public Vector3 localEulerAngles { get; set; }
 
-        public Transform parent
-        {
-            get { return parentTransform; }
-            set { SetParent(value); }
-        }
+        public Transform parent { get { return parentTransform; } }
 
         public Transform root { get { return parent == null ? this : parent.root; } }
 
