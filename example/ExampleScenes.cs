@@ -38,7 +38,7 @@ public static class ExampleScenes
     {
         var top = Screens.LastOrDefault();
         var shown = top == null ? new Transform[0] : top.GetComponentsInChildren<Transform>(false);
-        return buttons.Where(b => b.Item2 != null && shown.Contains(b.Item2.transform)).ToList();
+        return buttons.Where(b => shown.Contains(b.Item2.transform)).ToList();
     }
 
     /// <summary>The shown children of the shown canvases, from the bottom up: later siblings draw over

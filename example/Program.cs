@@ -30,16 +30,22 @@ public static class Program
 
     private static void Command(string line)
     {
-        var director = UnityEngine.Object.FindObjectOfType<GameSceneDirector>();
-        bool playing = director != null && director.Session != null;
-        if (line == "score" && playing)
+        var director = PlayingDirector();
+        if (line == "score" && director != null)
             director.Session.AddScore(1);
-        else if (line == "coin" && playing)
+        else if (line == "coin" && director != null)
             director.Session.AddCoins(1);
-        else if (line == "crash" && playing)
+        else if (line == "crash" && director != null)
             director.OnPlayerCrashed();
         else if (!ExampleScenes.Click(line))
             Console.WriteLine("No shown button or call named '" + line + "'.");
+    }
+
+    /// <summary>The game scene's director while it has a session, else null.</summary>
+    private static GameSceneDirector PlayingDirector()
+    {
+        var director = UnityEngine.Object.FindObjectOfType<GameSceneDirector>();
+        return director != null && director.Session != null ? director : null;
     }
 
     /// <summary>Prints the shown screens, their texts and the buttons that can be typed.</summary>
@@ -53,8 +59,7 @@ public static class Program
             foreach (var image in screen.GetComponentsInChildren<Image>(false).Where(i => i.sprite != null))
                 Console.WriteLine("  " + image.name + ": " + image.sprite.rect.width + "x" + image.sprite.rect.height + " of " + image.sprite.texture.width + "x" + image.sprite.texture.height);
         }
-        var director = UnityEngine.Object.FindObjectOfType<GameSceneDirector>();
-        var calls = director != null && director.Session != null ? new[] { "score", "coin", "crash" } : new string[0];
+        var calls = PlayingDirector() != null ? new[] { "score", "coin", "crash" } : new string[0];
         Console.WriteLine("Type: " + string.Join(", ", ExampleScenes.ButtonNames.Concat(calls).Concat(new[] { "quit" })));
     }
 }
