@@ -74,7 +74,7 @@ public class FullScreenCustomAdsManager : MonoBehaviour {
             float y0 = (noise.height - tempHeight) / 2;
             Rect rect = new Rect(x0, 0, tempWidth, tempHeight);
             // Any failure above, such as no matching key or a missing file, ends in the catch
-            // below and hides this object.
+            // below, which hides this object and loads the game scene.
             Sprite NewSprite = Sprite.Create(noise, rect, new Vector2(0, 0));
             adsImage.sprite = NewSprite;
             Content.SetActive(true);
@@ -88,6 +88,7 @@ public class FullScreenCustomAdsManager : MonoBehaviour {
         {
             isImmageLoaded = false;
             this.gameObject.SetActive(false);
+            playFabSceneManager.LoadGameSceneInNextFrame();
         }
 
 

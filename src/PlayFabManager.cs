@@ -116,8 +116,8 @@ public class PlayFabManager : Singleton<PlayFabManager>
             Invoke("LoadContent", 3.0f);
         }
 
-        // Only one download is in flight at a time. SaveImageOnDisc moves the index on and sets
-        // the flag again, whether the download succeeded or failed.
+        // Only one download is in flight at a time. SaveImageOnDisc, or a failed address request,
+        // moves the index on and sets the flag again, whether the download succeeded or failed.
         if (canDownloadContent && contentIndex <= contentInfoList.Count - 1)
         {
             canDownloadContent = false;
@@ -179,7 +179,13 @@ public class PlayFabManager : Singleton<PlayFabManager>
             Key = key
         };
 
-        PlayFabClientAPI.GetContentDownloadUrl(request, OnGetContentDownloadURLSuccess, OnPlayFabError);
+        PlayFabClientAPI.GetContentDownloadUrl(request, OnGetContentDownloadURLSuccess, (error) =>
+        {
+            OnPlayFabError(error);
+            // A failed address request skips the image, as a failed download does.
+            contentIndex++;
+            canDownloadContent = true;
+        });
     }
 
     void OnGetContentDownloadURLSuccess(GetContentDownloadUrlResult result)
@@ -238,7 +244,7 @@ public class PlayFabManager : Singleton<PlayFabManager>
                         {
                             // A version of "999" never counts as a match, so that game's image is
                             // always downloaded again.
-                            bool versionNumberTheSame = oldKeysArray[i]["Version"] != null && newKeysArray[p]["Version"] != null && (!oldKeysArray[i]["Version"].ToString().Equals("999")) && !newKeysArray[p]["Version"].ToString().Equals("999") && oldKeysArray[i]["Version"].ToString().Equals(newKeysArray[p]["Version"].ToString());
+                            bool versionNumberTheSame = oldKeysArray[i]["Version"] != null && newKeysArray[p]["Version"] != null && (!oldKeysArray[i]["Version"].Value.Equals("999")) && !newKeysArray[p]["Version"].Value.Equals("999") && oldKeysArray[i]["Version"].ToString().Equals(newKeysArray[p]["Version"].ToString());
                             if (info.Key.Contains("FullScreen" + ((string)oldKeysArray[i]["GameName"])) && oldKeysArray[i]["GameName"].ToString().Equals(newKeysArray[p]["GameName"].ToString()) && versionNumberTheSame)
                             {
                                 itemNeedRefresh = false;

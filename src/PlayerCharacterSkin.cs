@@ -18,7 +18,7 @@ public class PlayerCharacterSkin : MonoBehaviour
     }
 
     /// <summary>
-    /// The data asset and skin must be set before Initialize(true), and bone names are read before
+    /// The data asset and skin must be set before Initialize(true), and bone names are read after
     /// the rebuild.
     /// </summary>
     public void SetSkin(CharacterType character)
@@ -28,10 +28,9 @@ public class PlayerCharacterSkin : MonoBehaviour
 
         skeleton.skeletonDataAsset = skinInfo.SkeletonDataAsset;
         skeleton.initialSkinName = skinInfo.SkinName;
-        // Reads bone names from the current skeleton before it is reinitialized with the new data
-        // asset.
-        SetStopBones(skinInfo);
         skeleton.Initialize(true);
+        // Reads bone names from the skeleton rebuilt with the new data asset.
+        SetStopBones(skinInfo);
         skeleton.skeleton.SetToSetupPose();
 
         Refresh();

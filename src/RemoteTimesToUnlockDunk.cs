@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 public class RemoteTimesToUnlockDunk : RemoteData<List<float>>
@@ -10,8 +11,7 @@ public class RemoteTimesToUnlockDunk : RemoteData<List<float>>
     }
 
     /// <summary>
-    /// float.Parse uses the current culture, so a decimal comma or point can fail depending on the
-    /// device locale.
+    /// Values use a decimal point whatever the device locale.
     /// </summary>
     protected override void ParseRemoteData(string data)
     {
@@ -23,7 +23,7 @@ public class RemoteTimesToUnlockDunk : RemoteData<List<float>>
         {
             try
             {
-                float floatValue = float.Parse(stringValue);
+                float floatValue = float.Parse(stringValue, CultureInfo.InvariantCulture);
                 Data.Add(floatValue);
             }
             catch (Exception e)

@@ -41,6 +41,30 @@ public class CrossPromoTests : EngineTest
         Assert.Equal(kept ? "old" : File.ReadAllText(PlayFabSettings.LocalTitleFolder + "/Content/Promo/FullScreenSkyHopper.png"), File.ReadAllText(Saved));
     }
 
+    [Fact]
+    public void PlayFabManager_SkipsAnImageWhoseAddressFails()
+    {
+        string shipped = PlayFabSettings.LocalTitleFolder, title = Directory.CreateTempSubdirectory().FullName;
+        Directory.CreateDirectory(title + "/Content/Promo");
+        File.Copy(shipped + "/TitleData.json", title + "/TitleData.json");
+        File.Copy(shipped + "/Content/Promo/FullScreenSkyHopper.png", title + "/Content/Promo/FullScreenSkyHopper.png");
+        File.WriteAllText(title + "/Content/Promo/FullScreenRemoved.png", "gone");
+        PlayFabSettings.LocalTitleFolder = title;
+        try
+        {
+            Build(() => Set(Add<PlayFabManager>(), "Key", "GamesInfo"));
+            while (PlayFabManager.PlayFabContentVersion == string.Empty) Step();
+            File.Delete(title + "/Content/Promo/FullScreenRemoved.png");
+            Run(1);
+            Assert.True(File.Exists(Saved));
+        }
+        finally
+        {
+            PlayFabSettings.LocalTitleFolder = shipped;
+            Directory.Delete(title, true);
+        }
+    }
+
     [Theory, InlineData(1080, 1920, 0.746f, true), InlineData(1536, 2048, 1f, false)]
     public void Promo_ShowsCroppedImage_ClickOrCloseLoadsGame(int width, int height, float crop, bool click)
     {

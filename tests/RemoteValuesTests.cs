@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -76,6 +77,24 @@ public class RemoteValuesTests : EngineTest
         Assert.Equal(new[] { Bear, Lion }, mascots.Data);
         TopRecordBounds bounds = new TopRecordBounds();
         Assert.Equal(new[] { 60, 80 }, new[] { bounds.LowerBound, bounds.UpperBound });
+    }
+
+    [Fact]
+    public void TimesToDunkUnlock_TakeADecimalPointUnderADecimalCommaLocale()
+    {
+        CultureInfo locale = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            Remote("TimesToDunkUnlock", "1.5;10");
+            RemoteTimesToUnlockDunk times = new RemoteTimesToUnlockDunk();
+            Assert.True(times.IsValid);
+            Assert.Equal(new[] { 1.5f, 10f }, times.Data);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = locale;
+        }
     }
 
     [Theory]

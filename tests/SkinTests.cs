@@ -10,6 +10,7 @@ public class SkinTests : EngineTest
     readonly Material common = new Material(), black = new Material(), material = new Material();
     readonly Texture commonMask = Blank(), white = Blank(), lionMask = Blank();
     readonly SkeletonDataAsset asset = new SkeletonDataAsset { boneNames = new[] { "root", "hip", "tail", "arm" } };
+    readonly SkeletonDataAsset tigerAsset = new SkeletonDataAsset { boneNames = new[] { "root", "hip", "leg" } };
     readonly Color[] rgb = { new Color(1, 0, 0), new Color(0, 1, 0), new Color(0, 0, 1) };
     PlayerCharacterSkin skin;
     SkeletonRendererCustomMaterials renderer;
@@ -20,7 +21,7 @@ public class SkinTests : EngineTest
 
     CharacterSkinInfo Info(CharacterType type)
     {
-        CharacterSkinInfo info = Set(Set(Set(new CharacterSkinInfo(), "type", type), "skeletonDataAsset", asset), "skinName", type.ToString());
+        CharacterSkinInfo info = Set(Set(Set(new CharacterSkinInfo(), "type", type), "skeletonDataAsset", type == Tiger ? tigerAsset : asset), "skinName", type.ToString());
         return Set(Set(Set(info, "material", material), "mask", lionMask), "customEnabledBones", new[] { "tail" });
     }
 
@@ -37,7 +38,6 @@ public class SkinTests : EngineTest
             Set(Add<DBsInitializer>(), "dbs", new DBClass[] { skins, colors });
 
             SkeletonAnimation skeleton = Add<SkeletonAnimation>();
-            skeleton.skeletonDataAsset = asset;
             skeleton.gameObject.AddComponent<SkeletonRagdoll2D>();
             renderer = skeleton.gameObject.AddComponent<SkeletonRendererCustomMaterials>();
             skin = Set(skeleton.gameObject.AddComponent<PlayerCharacterSkin>(), "skeleton", skeleton);
@@ -62,10 +62,12 @@ public class SkinTests : EngineTest
     }
 
     [Fact]
-    public void Init_LockedMascot_IsABlackSilhouette()
+    public void SetSkin_LockedMascot_IsABlackSilhouetteWithItsOwnStopBones()
     {
-        skin.Init(Tiger);
+        skin.Init(Lion);
+        skin.SetSkin(Tiger);
 
+        Assert.Equal(new[] { "root", "leg" }, skin.GetComponent<SkeletonRagdoll2D>().stopBoneNames);
         Assert.Same(white, material.GetTexture("_Mask"));
         Assert.Equal(new[] { Color.black, Color.black, Color.black }, Rgb(material));
         Assert.Same(black, renderer.Overrides[common]);
