@@ -31,7 +31,7 @@ public class CustomAdsManager : MonoBehaviour {
         }
         fullScreenGame = games.Count > 0 ? games.RandomWithProbability() : null;
 
-        contentList = PlayFabManager.PlayFabJosnString == string.Empty ? new List<ContentInfo>() : PlayFab.SimpleJson.DeserializeObject<GetContentListResult>(PlayFabManager.PlayFabJosnString).Contents;
+        contentList = PlayFabManager.PlayFabJsonString == string.Empty ? new List<ContentInfo>() : PlayFab.SimpleJson.DeserializeObject<GetContentListResult>(PlayFabManager.PlayFabJsonString).Contents;
     }
 
     public string GetFullScreenGameId() {

@@ -18,7 +18,7 @@ public class FullScreenCustomAdsManager : MonoBehaviour {
     [SerializeField]
     private PlayFabSceneManager playFabSceneManager;
 
-    private bool isImmageLoaded;
+    private bool isImageLoaded;
     private bool canOpenAds;
     private int numberOfUpdate;
     // Use this for initialization
@@ -83,10 +83,10 @@ public class FullScreenCustomAdsManager : MonoBehaviour {
             Debug.Log(RatioFactor() + " : " + Screen.width + " : " + Screen.height + " : " + tempWidth + " : " + tempHeight + " : " + x0 + " : " + y0);
             SelbeDor.MicroAnalytics.MicroAnalytics.LogEvent("CrossPlatformAds", "FullScreenAdsShow", customAdsManager.FullScreenAdsGameName + "-Show", 1);
             GoogleAnalyticsV4.instance.LogEvent("CrossPlatformAds", "FullScreenAdsShow", customAdsManager.FullScreenAdsGameName + "-Show", 1);
-            isImmageLoaded = true;
+            isImageLoaded = true;
         }catch (System.Exception)
         {
-            isImmageLoaded = false;
+            isImageLoaded = false;
             this.gameObject.SetActive(false);
             playFabSceneManager.LoadGameSceneInNextFrame();
         }
@@ -131,7 +131,7 @@ public class FullScreenCustomAdsManager : MonoBehaviour {
     public void StartGameOrStore()
     {
         // Clicks only count once an image has been shown and the start-up delay has passed.
-        if (isImmageLoaded && canOpenAds)
+        if (isImageLoaded && canOpenAds)
         {
             SelbeDor.MicroAnalytics.MicroAnalytics.LogEvent("CrossPlatformAds", "FullScreenAdsClicked", customAdsManager.FullScreenAdsGameName + "-OpenStore", 1);
             GoogleAnalyticsV4.instance.LogEvent("CrossPlatformAds", "FullScreenAdsClicked", customAdsManager.FullScreenAdsGameName + "-OpenStore", 1);

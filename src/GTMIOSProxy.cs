@@ -40,9 +40,9 @@ public class GTMIOSProxy
 	/// <summary>
 	/// Timeout and debug mode are handed to the native side unchanged.
 	/// </summary>
-	public void Initialize(string contrainerId, double timeout, bool isDebug)
+	public void Initialize(string containerId, double timeout, bool isDebug)
 	{
-		_Initialize (contrainerId, timeout, isDebug);
+		_Initialize (containerId, timeout, isDebug);
 	}
 
 	public string StringForKey(string key)

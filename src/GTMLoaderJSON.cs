@@ -13,7 +13,7 @@ public class GTMLoaderJSON : MonoBehaviour {
     {
         GTM = GetComponent<GoogleTagEditorMode>();
         LoadJSON();
-        AddBultInVariables();
+        AddBuiltInVariables();
     }
 
 	void LoadJSON()
@@ -136,7 +136,7 @@ public class GTMLoaderJSON : MonoBehaviour {
     /// Adds the entries "Container Version" = "-1" and an empty "expKey" after the file's own
     /// values.
     /// </summary>
-    void AddBultInVariables()
+    void AddBuiltInVariables()
     {
         GoogleTagEditorMode.Value temp = new GoogleTagEditorMode.Value();
         temp.key = "Container Version";

@@ -68,7 +68,7 @@ public class PlayFabManager : Singleton<PlayFabManager>
         get { return PlayerPrefs.GetString("PLAY_FAB_CONTENT_VERSION", string.Empty); }
         set { PlayerPrefs.SetString("PLAY_FAB_CONTENT_VERSION", value); }
     }
-    public static string PlayFabJosnString
+    public static string PlayFabJsonString
     {
         get { return PlayerPrefs.GetString("PLAYFAB_JSON_STRING", string.Empty); }
         set { PlayerPrefs.SetString("PLAYFAB_JSON_STRING", value); }
@@ -127,7 +127,7 @@ public class PlayFabManager : Singleton<PlayFabManager>
 
     private bool IsLoadFirstTime()
     {
-        if (GamesInfoJSON == string.Empty && PlayFabJosnString == string.Empty) return true;
+        if (GamesInfoJSON == string.Empty && PlayFabJsonString == string.Empty) return true;
 
         return false;
     }
@@ -224,7 +224,7 @@ public class PlayFabManager : Singleton<PlayFabManager>
         if (PlayFabContentVersion != PlayFabVersion)
         {
             PlayFabContentVersion = PlayFabVersion;
-            PlayFabJosnString = PlayFab.SimpleJson.SerializeObject(result);
+            PlayFabJsonString = PlayFab.SimpleJson.SerializeObject(result);
             imageQuantity = result.Contents.Count;
             contentInfoList = new List<ContentInfo>();
             // The games info from before this session's title-data update is compared with the new
@@ -269,13 +269,13 @@ public class PlayFabManager : Singleton<PlayFabManager>
     void SaveImageOnDisc()
     {
         string errorMessage = fileRequest.p_errorMessage;
-        bool sucessful = fileRequest.p_error == HttpRequest.RequestError.NONE;
+        bool successful = fileRequest.p_error == HttpRequest.RequestError.NONE;
         HttpRequest.RequestError error = fileRequest.p_error;
         try
         {
 
 
-            if (sucessful)
+            if (successful)
             {
 
                 // The file name is the content key from its first '/' on. It must match the path
@@ -288,12 +288,12 @@ public class PlayFabManager : Singleton<PlayFabManager>
         }
         catch (System.Exception e)
         {
-            sucessful = false;
+            successful = false;
             errorMessage = e.Message;
 
         }
 
-        if (!sucessful)
+        if (!successful)
         {
             error = HttpRequest.RequestError.OTHER;
             Debug.LogWarning(errorMessage);
