@@ -64,18 +64,18 @@ public class FullScreenCustomAdsManager : MonoBehaviour {
             // The file name is the content key from its first '/' on, the same rule used when the
             // image was saved to disk.
             string path = Application.persistentDataPath + customAdsManager.contentList.Find(item => item.Key.Contains(customAdsManager.FullScreenAdsGameName)&&item.Key.Contains("FullScreen")).Key.Substring(customAdsManager.contentList.Find(item => item.Key.Contains(customAdsManager.FullScreenAdsGameName)&&item.Key.Contains("FullScreen")).Key.IndexOf('/'));
-            Texture2D noise = new Texture2D(4, 4, TextureFormat.RGB24, false);
-            noise.LoadImage(File.ReadAllBytes(path));
+            Texture2D texture = new Texture2D(4, 4, TextureFormat.RGB24, false);
+            texture.LoadImage(File.ReadAllBytes(path));
             // The crop width runs from 74.6% of the image at a 9:16 screen ratio to the full width
             // at 3:4. At 0.65 the factor is about 0.53, which gives roughly 87% of the width.
-            float tempWidth = noise.width * Mathf.Lerp(0.746f, 1f, RatioFactor());
-            float tempHeight = noise.height;
-            float x0 = (noise.width - tempWidth) / 2;
-            float y0 = (noise.height - tempHeight) / 2;
+            float tempWidth = texture.width * Mathf.Lerp(0.746f, 1f, RatioFactor());
+            float tempHeight = texture.height;
+            float x0 = (texture.width - tempWidth) / 2;
+            float y0 = (texture.height - tempHeight) / 2;
             Rect rect = new Rect(x0, 0, tempWidth, tempHeight);
             // Any failure above, such as no matching key or a missing file, ends in the catch
             // below, which hides this object and loads the game scene.
-            Sprite NewSprite = Sprite.Create(noise, rect, new Vector2(0, 0));
+            Sprite NewSprite = Sprite.Create(texture, rect, new Vector2(0, 0));
             adsImage.sprite = NewSprite;
             Content.SetActive(true);
             this.gameObject.GetComponent<CanvasGroup>().alpha = 1;

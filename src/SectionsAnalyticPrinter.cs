@@ -23,16 +23,15 @@ public class SectionsAnalyticPrinter : MonoBehaviour
 public class SectionsAnalytic
 {
     /// <summary>
-    /// Counts per section; this nested type hides the global SectionDifficulty enum inside this
-    /// class.
+    /// One section's entry and crash counts.
     /// </summary>
-    class SectionDifficulty
+    class SectionStatistics
     {
         public SectionName name;
         public int kills;
         public int enteredTimes;
 
-        public SectionDifficulty(SectionName name, int kills, int enteredCount) 
+        public SectionStatistics(SectionName name, int kills, int enteredCount) 
         {
             this.name = name;
             this.kills = kills;
@@ -56,7 +55,7 @@ public class SectionsAnalytic
         }
     }
 
-    List<SectionDifficulty> statistics; 
+    List<SectionStatistics> statistics; 
 
     string STATISTICS = "sectionStatistics";
 
@@ -70,16 +69,16 @@ public class SectionsAnalytic
     /// </summary>
     public void CrashAt(Section section)
     {
-        SectionDifficulty sectionDifficulty = GetSectionDifficulty(section.SectionName);
-        sectionDifficulty.IncrementKills();
+        SectionStatistics sectionStatistics = GetSectionStatistics(section.SectionName);
+        sectionStatistics.IncrementKills();
         Save();
     }
 
     public void EnterTo(Section section)
     {
         Debug.Log("Enter To " + section.SectionName);
-        SectionDifficulty sectionDifficulty = GetSectionDifficulty(section.SectionName);
-        sectionDifficulty.IncrementEnteredTimes();
+        SectionStatistics sectionStatistics = GetSectionStatistics(section.SectionName);
+        sectionStatistics.IncrementEnteredTimes();
         Save();
     }
 
@@ -106,16 +105,16 @@ public class SectionsAnalytic
     /// <summary>
     /// Creates a zeroed entry on first use, so there is one entry per section.
     /// </summary>
-    SectionDifficulty GetSectionDifficulty(SectionName sectionName)
+    SectionStatistics GetSectionStatistics(SectionName sectionName)
     {
-        SectionDifficulty sectionDifficulty = statistics.FirstOrDefault(x => x.name == sectionName);
-        if (sectionDifficulty == null)
+        SectionStatistics sectionStatistics = statistics.FirstOrDefault(x => x.name == sectionName);
+        if (sectionStatistics == null)
         {
-            sectionDifficulty = new SectionDifficulty(sectionName, 0, 0);
-            statistics.Add(sectionDifficulty);
+            sectionStatistics = new SectionStatistics(sectionName, 0, 0);
+            statistics.Add(sectionStatistics);
         }
 
-        return sectionDifficulty;
+        return sectionStatistics;
     }
 
     void Load()
@@ -127,7 +126,7 @@ public class SectionsAnalytic
         }
         else
         {
-            statistics = new List<SectionDifficulty>();
+            statistics = new List<SectionStatistics>();
         }
     }
 
@@ -153,13 +152,13 @@ public class SectionsAnalytic
 
     void ParseStatistics(string statisticsString)
     {
-        statistics = new List<SectionDifficulty>();
-        string[] sectionDifficulty = statisticsString.Split(';');
-        foreach (string diff in sectionDifficulty)
+        statistics = new List<SectionStatistics>();
+        string[] records = statisticsString.Split(';');
+        foreach (string record in records)
         {
             try
             {
-                string[] sectionInfo = diff.Split('-');
+                string[] sectionInfo = record.Split('-');
 
                 // Records that fail to parse, such as renamed sections, are silently dropped and
                 // disappear on the next save.
@@ -168,7 +167,7 @@ public class SectionsAnalytic
                 int kills = int.Parse(sectionInfo[2]);
 
                 // Stored order is entered then kills, while the constructor takes kills first.
-                statistics.Add(new SectionDifficulty(sectionName, kills, enteredTimes));
+                statistics.Add(new SectionStatistics(sectionName, kills, enteredTimes));
             }
             catch (System.Exception e)
             {
