@@ -98,15 +98,15 @@ public class FullScreenCustomAdsManager : MonoBehaviour {
     {
         float ratioFactor = 0;
         float ratio = 0;
-        float minRatio = (float)9 / (float)16;
-        float maxRatio = (float)3 / (float)4;
+        float minRatio = 9f / 16;
+        float maxRatio = 3f / 4;
         if (IsPortrait())
         {
-            ratio = (float)Screen.width / (float)Screen.height;
+            ratio = (float)Screen.width / Screen.height;
         }
         else
         {
-            ratio = (float)Screen.height / (float)Screen.width;
+            ratio = (float)Screen.height / Screen.width;
         }
         float ratioDelta = maxRatio - minRatio;
         float ratioOfCurrentResolutionDeltaMin = ratio - minRatio;

@@ -54,8 +54,7 @@ public class MascotPriceExperiment : Singleton<MascotPriceExperiment>
         try
         {
             var experimentData = GetParsedExperimentData(weightsText, DEFAULT_VARIATION);
-            List<int> selectedValue = experimentData.RandomWithProbability();
-            return selectedValue;
+            return experimentData.RandomWithProbability();
         }
         catch (Exception e)
         {

@@ -146,8 +146,7 @@ public class PlayFabManager : Singleton<PlayFabManager>
         }
 
 
-        string id = null;
-        id = DeviceIdentifier.generateDeviceUniqueIdentifier(false);
+        string id = DeviceIdentifier.generateDeviceUniqueIdentifier(false);
         Login(PlayFabSettings.TitleId, id);
     }
     public void Login(string titleId, string customID)
@@ -191,8 +190,7 @@ public class PlayFabManager : Singleton<PlayFabManager>
     void OnGetContentDownloadURLSuccess(GetContentDownloadUrlResult result)
     {
         Debug.Log(string.Format("Endpoint URL Recieved: {0}", result.URL));
-        GetContentDownloadUrlRequest request = new GetContentDownloadUrlRequest();
-        request = (GetContentDownloadUrlRequest)result.Request;
+        GetContentDownloadUrlRequest request = (GetContentDownloadUrlRequest)result.Request;
         GetFile(result.URL, request.Key);
 
     }
@@ -270,7 +268,6 @@ public class PlayFabManager : Singleton<PlayFabManager>
     {
         string errorMessage = fileRequest.p_errorMessage;
         bool successful = fileRequest.p_error == HttpRequest.RequestError.NONE;
-        HttpRequest.RequestError error = fileRequest.p_error;
         try
         {
 
@@ -295,7 +292,6 @@ public class PlayFabManager : Singleton<PlayFabManager>
 
         if (!successful)
         {
-            error = HttpRequest.RequestError.OTHER;
             Debug.LogWarning(errorMessage);
 
         }
